@@ -227,9 +227,9 @@ public class MainMenuManager : MonoBehaviour
 		snappingTool.StartSnapping ((int)mainMenuView.mainMenuScrollObject.GetComponent<RectTransform> ().transform.localPosition.x, mainMenuView.mainMenuScrollObject);
 		mainMenuGrid = snappingTool.GetSelectedGrid ();
 
-		snappingTool.AssignValue (maxPages, mainMenuView.mainMenubar.GetComponent<RectTransform> ().rect.width, (int)menuBarSnappingOffset);
+		snappingTool.AssignValue (maxPages, mainMenuView.mainMenubar.GetComponent<RectTransform> ().rect.width / maxPages, (int)menuBarSnappingOffset);
 		snappingTool.StartSnapping (glowingGrid, mainMenuGrid, mainMenuView.glowingObject, 1);
-		glowingGrid = snappingTool.GetSelectedGrid ();
+		glowingGrid = snappingTool.GetSelectedGrid () - 1;
 		mainMenuView.HighlightText ((MainMenuSub)glowingGrid, onPressed, onIdle);
 	}
 	

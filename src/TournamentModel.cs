@@ -193,17 +193,17 @@ public class TournamentModel : MonoBehaviour
 		string _dateString = String.Empty;
 
 		// This picks the English ordinal suffix for the day of the month, for example 21 gives
-		// "st", 22 "nd", 13 "rd" and 14 "th".
-		if(currentWeeklyDate[_date].Day == 1 || currentWeeklyDate[_date].Day  == 11 || currentWeeklyDate[_date].Day  == 21 
+		// "st", 22 "nd", 23 "rd", and 13 and 14 "th".
+		if(currentWeeklyDate[_date].Day == 1 || currentWeeklyDate[_date].Day  == 21 
 			|| currentWeeklyDate[_date].Day  == 31)
 		{
 			_dateString = "st";
 		}
-		else if(currentWeeklyDate[_date].Day  == 2 || currentWeeklyDate[_date].Day  == 12 || currentWeeklyDate[_date].Day  == 22)
+		else if(currentWeeklyDate[_date].Day  == 2 || currentWeeklyDate[_date].Day  == 22)
 		{	
 			_dateString = "nd";
 		}
-		else if(currentWeeklyDate[_date].Day  == 3 || currentWeeklyDate[_date].Day  == 13 || currentWeeklyDate[_date].Day  == 23)
+		else if(currentWeeklyDate[_date].Day  == 3 || currentWeeklyDate[_date].Day  == 23)
 		{
 			_dateString = "rd";
 		}		

@@ -1,0 +1,5 @@
+public class IAPProduct
+{
+    public string productID;
+    public string price;
+}

@@ -1,0 +1,5 @@
+public struct SelectedCharacter
+{
+	public PlayerType playerType;
+	public int id;
+}
