@@ -44,18 +44,18 @@ public static class Scenes
 		swipe.OnDragtoLeft += manager.StartSnapping;
 		swipe.OnDragtoRight += manager.StartSnapping;
 		Page("HomePage", view.mainMenuScrollObject, true, manager.OnButtonHomeSubClicked, "Tip", "Achievement", "Exhibition", "HowToPlay", "GiffMe", "Credit", "Premium");
-		Page("PlayPage", view.mainMenuScrollObject, true, manager.OnButtonPlaySubClicked, "Exhibition", "Multiplayer", "Tournament", "LockerRoom", "HowToPlay")
+		Page("PlayPage", view.mainMenuScrollObject, true, manager.OnButtonPlaySubClicked, "PlayExhibition", "PlayMultiplayer", "PlayTournament", "PlayLockerRoom", "PlayHowToPlay")
 			.transform.localPosition = new Vector3(900f, 0f, 0f);
 		Label("SettingPage", view.mainMenuScrollObject, "Settings").transform.localPosition = new Vector3(1800f, 0f, 0f);
 
 		view.playSubPages = new[] {
-			Page("PlayExhibition", menu, false, view.PlaySubClicked, "Single:100", "Double:101"),
-			Page("PlayMultiplayer", menu, false, view.PlaySubClicked, "Lan:102", "Online:103"),
-			Page("PlayTournament", menu, false, view.EnterScene, "EnterTournament:1"),
-			Page("PlayLockerRoom", menu, false, view.EnterScene, "EnterLockerRoom:2"),
-			Page("PlayHowToPlay", menu, false, null) };
-		view.homeSubPages = new[] { null, null, Page("HomeExhibition", menu, false, view.PlaySubClicked, "Single:100", "Double:101"),
-			Page("HomeHowToPlay", menu, false, null), Page("GiffMe", menu, false, null), Page("Credit", menu, false, null) };
+			Page("PlayExhibitionPage", menu, false, view.PlaySubClicked, "Single:100", "Double:101"),
+			Page("PlayMultiplayerPage", menu, false, view.PlaySubClicked, "Lan:102", "Online:103"),
+			Page("PlayTournamentPage", menu, false, view.EnterScene, "EnterTournament:1"),
+			Page("PlayLockerRoomPage", menu, false, view.EnterScene, "EnterLockerRoom:2"),
+			Page("PlayHowToPlayPage", menu, false, null) };
+		view.homeSubPages = new[] { null, null, Page("HomeExhibitionPage", menu, false, view.PlaySubClicked, "Single:100", "Double:101"),
+			Page("HomeHowToPlayPage", menu, false, null), Page("GiffMePage", menu, false, null), Page("CreditPage", menu, false, null) };
 		foreach (GameObject page in view.playSubPages)
 			Btn("Back", page, () => manager.OnButtonPlaySubClicked(-1));
 		for (int i = 2; i < view.homeSubPages.Length; i++)
