@@ -870,6 +870,9 @@ public class TournamentModel : MonoBehaviour
 	public void TournamentDeselected()
 	{
 		AlertMessageController.Instance.DestroyMessageBox(true);
+		// As in TournamentSelectedCallback, BtnAction is cleared so this does not run on a later
+		// currency popup, before the callback of an entry that was paid.
+		CurrencySystemController.Instance.CurrencySystemManager().ClearBtnAction();
 
 		ResetEventInfo(true);
 		tournamentView.EnableButton();
