@@ -19,8 +19,6 @@ public class SceneManager : MonoBehaviour
 
 	public void LoadLevel(int _level, bool _isShowLoading)
 	{
-		if (_isShowLoading)
-			Debug.Log("Loading...");
 		Application.LoadLevel(_level);
 	}
 

@@ -17,7 +17,7 @@ public class UIController : MonoBehaviour
 	}
 
 	public Action OnCompleteTransition;
-	public float tweenDuration = 0.3f;
+	private readonly float tweenDuration = 0.3f;
 	private readonly List<Tween> tweens = new List<Tween>();
 
 	public void ActivateUI(bool _isShow, string _name)

@@ -210,7 +210,7 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static void Log(object _message) { if (Runtime.Verbose) Console.WriteLine(_message); }
+		public static void Log(object _message) => Console.Error.WriteLine(_message);
 	}
 
 	public static class PlayerPrefs
@@ -252,7 +252,6 @@ namespace UnityEngine
 	public static class Runtime
 	{
 		public static float FrameTime = 0.05f;
-		public static bool Verbose;
 		public static List<string> Scenes = new List<string>();
 		public static Action<string> BuildScene;
 		public static bool quit;
