@@ -33,7 +33,6 @@ namespace UnityEngine
 			transform = AddComponent<RectTransform>();
 			Runtime.objects.Add(this);
 		}
-		public GameObject gameObject => this;
 		public bool activeSelf => activeSelf_;
 		public bool activeInHierarchy => activeSelf_ && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
@@ -65,7 +64,6 @@ namespace UnityEngine
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
 		public Transform transform => gameObject.transform;
 		public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
-		public T GetComponentInChildren<T>(bool _includeInactive = false) where T : class => gameObject.GetComponentInChildren<T>(_includeInactive);
 	}
 
 	public class Transform : Component
@@ -173,7 +171,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool isPlaying;
 		public void Play() { isPlaying = clip != null; }
-		public void Stop() { isPlaying = false; }
 	}
 
 	public class Animation : Behaviour
@@ -182,7 +179,7 @@ namespace UnityEngine
 		public bool Play() => isPlaying = true;
 	}
 
-	public enum KeyCode { None, Escape, Return }
+	public enum KeyCode { None, Escape }
 
 	public static class Input
 	{
@@ -223,7 +220,6 @@ namespace UnityEngine
 		public static string GetString(string _key, string _default = "") => prefs.TryGetValue(_key, out var v) && v is string s ? s : _default;
 		public static void SetInt(string _key, int _value) => prefs[_key] = _value;
 		public static void SetString(string _key, string _value) => prefs[_key] = _value;
-		public static void Save() { }
 	}
 
 	public static class Resources
