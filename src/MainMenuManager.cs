@@ -230,6 +230,7 @@ public class MainMenuManager : MonoBehaviour
 		snappingTool.AssignValue (maxPages, mainMenuView.mainMenubar.GetComponent<RectTransform> ().rect.width / maxPages, (int)menuBarSnappingOffset);
 		snappingTool.StartSnapping (glowingGrid, mainMenuGrid, mainMenuView.glowingObject, 1);
 		glowingGrid = snappingTool.GetSelectedGrid () - 1;
+		mainMenuSub = (MainMenuSub)glowingGrid;
 		mainMenuView.HighlightText ((MainMenuSub)glowingGrid, onPressed, onIdle);
 	}
 	

@@ -36,6 +36,7 @@ public class MainMenuView : MonoBehaviour
 	{
 		if (!enableClick)
 			return;
+		enableClick = false;
 		if (OnButtonClicked != null)
 			OnButtonClicked();
 		if (OnPlaySubClicked != null)

@@ -38,6 +38,8 @@ public class MainMenuTests : GameTest
 		Do("drag MainMenuScroll -1000");
 		Assert.True(Shown("SettingPage") && IsHighlighted("SETTING") && !IsHighlighted("PLAY"));
 		Assert.Equal(1050f, GlowX);
+		Do("click PLAY", "wait 1");
+		Assert.True(Shown("PlayPage") && IsHighlighted("PLAY"));
 	}
 
 	[Fact]
@@ -82,7 +84,7 @@ public class MainMenuTests : GameTest
 	[Fact]
 	public void MatchChoicesSaveTypeAndModeThenLoadTheMatchOrTheLobby()
 	{
-		Do("click StartButton", "wait 1", "click Exhibition", "wait 1", "click Double", "wait 1");
+		Do("click StartButton", "wait 1", "click Exhibition", "wait 1", "click Double", "click Single", "wait 1");
 		Assert.Equal("LocalMatch", Scene);
 		Assert.Equal((int)GameType.DOUBLE, PlayerPrefs.GetInt("GameType"));
 		Assert.Equal((int)GameMode.EXHIBITION, PlayerPrefs.GetInt("GameMode"));
