@@ -87,7 +87,9 @@ public class PremiumShopTests : GameTest
 	public void OnePurchaseAtATimeAndIdZeroIsNeverSentToTheStore()
 	{
 		OpenShop();
-		Do("click Character1", "click Character2", "wait 1");
+		Do("click Character1");
+		GameObject.Find("PremiumShop").GetComponent<PremiumShopManager>().OnCharacterPurchaseButtonClicked(2, "shop.character2");
+		Do("wait 1");
 		Assert.Equal(new[] { "shop.character1" }, AppStoreSdk.Store.Requests);
 
 		Do("click YesButton", "send PremiumShop OnMenuButtonCliked 2");

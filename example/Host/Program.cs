@@ -44,7 +44,9 @@ public static class Host
 			break;
 		case "click":
 			Button button = target.GetComponent<Button>();
-			if (button == null || !button.interactable)
+			// A message box is drawn over the whole screen: its backdrop takes every tap outside it.
+			GameObject messageBox = GameObject.Find("MessageBox");
+			if (button == null || !button.interactable || messageBox != null && target.transform.parent != messageBox.transform)
 				return args[0] + " cannot be clicked\n";
 			button.onClick.Invoke();
 			break;
