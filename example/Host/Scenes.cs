@@ -22,6 +22,25 @@ public static class Scenes
 			MultiplayerLobby();
 		else if (_scene == "Tournament")
 			Tournament();
+		else if (_scene == "HowToStart" || _scene == "BeforePlaying")
+			Match();
+	}
+
+	/// <summary>
+	/// A stand-in for the match, which is not in this project: Won or Lost leaves the result under
+	/// MatchResultKey (1 won, 0 lost), as the match would, and goes back to the tournament.
+	/// </summary>
+	static void Match()
+	{
+		GameObject match = Obj("Match");
+		Btn("Won", match, () => EndMatch(1));
+		Btn("Lost", match, () => EndMatch(0));
+	}
+
+	static void EndMatch(int _result)
+	{
+		PlayerPrefs.SetInt(TournamentManager.MatchResultKey, _result);
+		Application.LoadLevel("Tournament");
 	}
 
 	static void MainMenu()
