@@ -202,16 +202,16 @@ public class TournamentTests : GameTest
 	{
 		Enter(3);
 		int unlockId = Data.GetCurrentEventInfo().unlockCharacterId;
-		int second = Data.GetCurrentList()[1];
-		ReopenAfterMatch(true);
+		int second = Data.GetCurrentList()[1], matches = Data.GetCurrentList().Count;
+		string[] winAMatch = { "click Next", "wait 1", "click Next", "wait 1", "click Won", "wait 2" };
+		Do(winAMatch);
 		Assert.Equal(second, Data.GetCurrentChallenger());
 		Assert.Equal(1, Data.GetTotalWin());
 		Assert.True(Shown("Tournament Info"));
 		Assert.Contains(" - Beaten", View.competitorList.transform.GetChild(1).GetComponent<Text>().text);
 
-		Data.GetCurrentList().RemoveRange(0, Data.GetCurrentList().Count - 1);
-		Data.SaveCurrentList();
-		ReopenAfterMatch(true);
+		for (int i = 1; i < matches; i++)
+			Do(winAMatch);
 		Assert.False(Data.GetIsPlaying());
 		Assert.True(Data.CheckWorldCupFinished(Today()));
 		Assert.Contains(unlockId, PlayerDataManager.Instance.unlockedCharacterList);
