@@ -12,7 +12,7 @@ public class MultiplayerLobbyManager : MonoBehaviour
 	Action OnCreateRoomBtn;
 	Action<string> OnPhotonServerSelect;
 	Action<string, string, int, int> OnCreateRoom;
-	Action<string> OnJoinRoom;
+	Func<string, string, bool> OnJoinRoom;
 	Action OnRandomJoin;
 	Action OnBackBtn;
 	Action OnRefreshBtn;
@@ -344,7 +344,7 @@ public class MultiplayerLobbyManager : MonoBehaviour
 						if (!GO.GetComponent<MultiplayerRoomInfo>().hasPassword) {
 							JoinRoom();
 						} else {
-							JoinRoomConfirmPassword(GO.GetComponent<MultiplayerRoomInfo>().password);
+							JoinRoomConfirmPassword();
 						}
 					}
 				}
@@ -352,20 +352,17 @@ public class MultiplayerLobbyManager : MonoBehaviour
 		}
 	}
 
-	void JoinRoom() {
+	bool JoinRoom() {
 		Debug.Log ("Room Joined");
-		if (OnJoinRoom != null) {
-			OnJoinRoom(selectedRoom);
-		}
+		return OnJoinRoom != null && OnJoinRoom(selectedRoom, selectedPassword);
 	}
 
 
-	void JoinRoomConfirmPassword(string _password) {
+	void JoinRoomConfirmPassword() {
 		multiplayerLobbyView.popUpBox.SetActive (true);
 		multiplayerLobbyView.popUpPassword.SetActive (true);
 		multiplayerLobbyView.popUpPasswordInvalidPassword.SetActive (false);
 		uiController.ActivateUI (true, "PopUpPassword");
-		selectedPassword = _password;
 		isTransition = true;
 		uiController.AddOnCompleteTransition(RemoveTransitionCompleteEvent);
 	}
@@ -373,11 +370,12 @@ public class MultiplayerLobbyManager : MonoBehaviour
 	public void PopUpBoxBtn (int _state) {
 		switch (_state) {
 		case 1:
-			if (multiplayerLobbyView.popUpPasswordInput.text == selectedPassword) {
+			// The server checks the password: the room list never holds it.
+			selectedPassword = multiplayerLobbyView.popUpPasswordInput.text;
+			if (JoinRoom()) {
 				multiplayerLobbyView.popUpBox.SetActive (false);
 				multiplayerLobbyView.popUpPasswordInput.text = string.Empty;
 				selectedPassword = null;
-				JoinRoom();
 			} else {
 				multiplayerLobbyView.popUpPasswordInvalidPassword.SetActive (true);
 				multiplayerLobbyView.popUpPasswordInvalidPassword.GetComponent<Animation>().Play();
@@ -429,7 +427,7 @@ public class MultiplayerLobbyManager : MonoBehaviour
 		for (int i = 1; i <= _roomInfos.Count; i++) {
 			AddNewRoom(_roomInfos[i - 1].roomID, 
 				_roomInfos[i - 1].roomName, 
-				_roomInfos[i - 1].password,
+				_roomInfos[i - 1].hasPassword,
 				_roomInfos[i - 1].matchType,
 				_roomInfos[i - 1].hostName);
 
@@ -461,7 +459,7 @@ public class MultiplayerLobbyManager : MonoBehaviour
 		}
 	}
 
-	void AddNewRoom(string _uniqueID, string _roomName, string _password, int _matchType, string _hostName) {
+	void AddNewRoom(string _uniqueID, string _roomName, bool _hasPassword, int _matchType, string _hostName) {
 		GameObject templistTable = (GameObject)Instantiate(roomListPrefab) as GameObject;
 		templistTable.transform.SetParent(multiplayerLobbyView.roomListScrollView);
 		templistTable.transform.localScale = Vector3.one;
@@ -470,7 +468,7 @@ public class MultiplayerLobbyManager : MonoBehaviour
 
 		myroom.SetUniqueID(_uniqueID);
 		myroom.SetRoomName(_roomName);
-		myroom.SetPassword(_password);
+		myroom.SetHasPassword(_hasPassword);
 		myroom.SetMatchType(_matchType);
 		myroom.SetHostName(_hostName);
 
@@ -523,7 +521,7 @@ public class MultiplayerLobbyManager : MonoBehaviour
 		}
 	}
 
-	public void AddOnJoinRoom(Action<string> _callback) {
+	public void AddOnJoinRoom(Func<string, string, bool> _callback) {
 		if (_callback != null) {
 			OnJoinRoom -= _callback;
 			OnJoinRoom += _callback;

@@ -20,10 +20,9 @@ public class MultiplayerMyRoom : MonoBehaviour
 	public void SetHostName(string _name) { info.hostName = _name; ShowRoom(); }
 	public void SetMatchType(int _matchType) { info.matchType = _matchType; ShowRoom(); }
 
-	public void SetPassword(string _password)
+	public void SetHasPassword(bool _hasPassword)
 	{
-		info.password = _password;
-		info.hasPassword = !string.IsNullOrEmpty(_password);
+		info.hasPassword = _hasPassword;
 		ShowRoom();
 	}
 

@@ -15,8 +15,8 @@ public class MultiplayerNetworkManager : MonoBehaviour
 		lobbyManager.AddOnCreateRoomBtn(lobbyManager.CreateRoomButton);
 		lobbyManager.AddOnPhotonServerSelect(Connect);
 		lobbyManager.AddOnCreateRoom(CreateRoom);
-		lobbyManager.AddOnJoinRoom(_roomId => JoinChangeScene(RoomServer.JoinRoom(_roomId)));
-		lobbyManager.AddOnRandomJoin(() => JoinChangeScene(RoomServer.JoinRandomRoom()));
+		lobbyManager.AddOnJoinRoom((_roomId, _password) => JoinChangeScene(RoomServer.JoinRoom(_roomId, _password), _password == null));
+		lobbyManager.AddOnRandomJoin(() => JoinChangeScene(RoomServer.JoinRandomRoom(), true));
 		lobbyManager.AddOnBackBtn(RoomServer.Disconnect);
 		lobbyManager.AddOnRefreshBtn(ShowRoomList);
 	}
@@ -40,16 +40,20 @@ public class MultiplayerNetworkManager : MonoBehaviour
 		SaveMatchSettings(_winningScore, _stadiumId);
 	}
 
-	private void JoinChangeScene(Room _room)
+	/// <summary>Whether the room was joined; a refusal of a join without a typed password is told in an alert
+	/// (the lobby's password box tells a wrong password itself).</summary>
+	private bool JoinChangeScene(Room _room, bool _alertOnRefusal)
 	{
 		if (_room == null) {
-			AlertMessageController.Instance.InstantiateMessageBox(AlertMessageController.MESSAGE_TYPE.ALERT,
-				LanguageManager.Instance.GetText("room_join_failed"), LanguageManager.Instance.GetText("ok"), string.Empty,
-				AlertMessageController.Instance.DestroyMessageBox, null, true);
-			return;
+			if (_alertOnRefusal)
+				AlertMessageController.Instance.InstantiateMessageBox(AlertMessageController.MESSAGE_TYPE.ALERT,
+					LanguageManager.Instance.GetText("room_join_failed"), LanguageManager.Instance.GetText("ok"), string.Empty,
+					AlertMessageController.Instance.DestroyMessageBox, null, true);
+			return false;
 		}
 		SaveMatchSettings(_room.winningScore, _room.stadiumId);
 		lobbyManager.JoinChangeScene();
+		return true;
 	}
 
 	private void SaveMatchSettings(int _winningScore, int _stadiumId)
@@ -61,7 +65,6 @@ public class MultiplayerNetworkManager : MonoBehaviour
 	private void ShowRoomList()
 	{
 		lobbyManager.ShowRoomList(RoomServer.ListRooms().ConvertAll(r => new MultiplayerRoomInfo {
-			roomID = r.id, roomName = r.name, password = r.password, matchType = r.matchType, hostName = r.host,
-			hasPassword = !string.IsNullOrEmpty(r.password) }));
+			roomID = r.id, roomName = r.name, matchType = r.matchType, hostName = r.host, hasPassword = r.locked }));
 	}
 }

@@ -230,6 +230,8 @@ public class PremiumShopManager : MonoBehaviour
             }, null, true);
         
         hasItemRequested = false;
+        // Reset so the next open requests the product list again.
+        hasActivated = false;
     }
     #endregion
 
@@ -243,8 +245,8 @@ public class PremiumShopManager : MonoBehaviour
     {
         DataManager.Instance.IsShowPopUpMenu = true;
 
-        // Prevents a second product request while the shop is open; cleared on close or when there
-        // is no connection.
+        // Prevents a second product request while the shop is open; cleared on close, when there
+        // is no connection or when the product list request fails.
         if (hasActivated)
         {
             return;

@@ -1,6 +1,7 @@
 // Stand-in for the app store behind IAPManager. It answers a product list for the ids asked, with
 // prices from its own small catalogue, and answers each purchase a moment later, as unpaid. Only a
-// test's own call (Paying = true) makes it pay.
+// test's own call (Paying = true) makes it pay, and only a test's own call (Down = true) makes it
+// answer no product list.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,15 +17,15 @@ namespace AppStoreSdk
 			{ "character", "$1.99" }, { "characterall", "$4.99" }, { "racquet", "$0.99" },
 			{ "clothes", "$0.99" }, { "pants", "$0.99" }, { "shoes", "$0.99" },
 		};
-		public static bool Paying;
+		public static bool Paying, Down;
 		public static readonly List<string> Requests = new List<string>();
 		static Courier courier;
 
 		class Courier : MonoBehaviour { }
 
-		/// <summary>The ids asked with their prices; an id of a kind the catalogue lacks is left out.</summary>
+		/// <summary>The ids asked with their prices; an id of a kind the catalogue lacks is left out, and all are while Down.</summary>
 		public static List<(string id, string price)> GetProducts(IEnumerable<string> _ids) =>
-			_ids.Where(id => catalogue.ContainsKey(Kind(id))).Select(id => (id, catalogue[Kind(id)])).ToList();
+			_ids.Where(id => !Down && catalogue.ContainsKey(Kind(id))).Select(id => (id, catalogue[Kind(id)])).ToList();
 
 		public static void Purchase(string _id, Action<string> _onPaid, Action<string> _onFailed)
 		{

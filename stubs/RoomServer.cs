@@ -7,7 +7,10 @@ namespace RoomServerSdk
 {
 	public class Room
 	{
-		public string id, name, password, host;
+		public string id, name, host;
+		// Kept on the server: a client sees only whether a room is locked, and the server checks the password on join.
+		internal string password;
+		public bool locked => !string.IsNullOrEmpty(password);
 		public int matchType, winningScore, stadiumId, players = 1;
 	}
 
@@ -49,11 +52,12 @@ namespace RoomServerSdk
 			return CurrentRoom;
 		}
 
-		/// <summary>Joins the room of that id on this region; null when it is missing or full.</summary>
-		public static Room JoinRoom(string _id) => Join(ListRooms().FirstOrDefault(r => r.id == _id));
+		/// <summary>Joins the room of that id on this region; null when it is missing, full or the password is wrong.</summary>
+		public static Room JoinRoom(string _id, string _password) =>
+			Join(ListRooms().FirstOrDefault(r => r.id == _id && (r.password ?? "") == (_password ?? "")));
 
 		/// <summary>Joins the first open room without a password; null when there is none.</summary>
-		public static Room JoinRandomRoom() => Join(ListRooms().FirstOrDefault(r => string.IsNullOrEmpty(r.password) && r.players < MaxPlayers));
+		public static Room JoinRandomRoom() => Join(ListRooms().FirstOrDefault(r => !r.locked && r.players < MaxPlayers));
 
 		static Room Join(Room _room)
 		{

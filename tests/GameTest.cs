@@ -18,7 +18,7 @@ public abstract class GameTest
 				if (field.FieldType == type)
 					field.SetValue(null, null);
 		RoomServerSdk.RoomServer.Reset();
-		AppStoreSdk.Store.Paying = false;
+		AppStoreSdk.Store.Paying = AppStoreSdk.Store.Down = false;
 		AppStoreSdk.Store.Requests.Clear();
 		AnalyticsSdk.Agent.Events.Clear();
 		Host.Start();

@@ -67,8 +67,9 @@ public class LobbyTests : GameTest
 
 		Do("type RoomName Evening game", "drag ScoreArea 40", "drag StadiumArea -40", "click Next", "wait 1");
 		Room room = Assert.Single(RoomServer.ListRooms());
-		Assert.Equal(("Evening game", "secret", 7, 2, "Player"), (room.name, room.password, room.winningScore, room.stadiumId, room.host));
+		Assert.Equal(("Evening game", 7, 2, "Player"), (room.name, room.winningScore, room.stadiumId, room.host));
 		Assert.Equal("OnlineMatch", Scene);
+		Assert.Same(room, RoomServer.JoinRoom(room.id, "secret"));
 		Assert.Equal(7, PlayerPrefs.GetInt("WinningScore"));
 	}
 

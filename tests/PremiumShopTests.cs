@@ -23,6 +23,14 @@ public class PremiumShopTests : GameTest
 			Assert.True(Shown("Character" + id));
 		Assert.False(Shown("Character5"));
 		Assert.Equal("$1.99", GameObject.Find("Character3").transform.Find("Price").GetComponent<UnityEngine.UI.Text>().text);
+
+		Do("click CloseShop");
+		AppStoreSdk.Store.Down = true;
+		Do("click Premium", "wait 1.5");
+		Assert.Equal("The purchase could not be completed.", TextOf("Message"));
+		AppStoreSdk.Store.Down = false;
+		Do("click YesButton", "click Premium", "wait 1.5");
+		Assert.True(Shown("PlayerShop"));
 	}
 
 	[Fact]
