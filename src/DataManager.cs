@@ -77,5 +77,5 @@ public class DataManager
 		return stadiumList;
 	}
 
-	public StadiumData GetStadiumbyCountry(Country _country) { return GetStadiumList().Find(s => s.StadiumCountry == _country); }
+	public StadiumData GetStadiumByCountry(Country _country) { return GetStadiumList().Find(s => s.StadiumCountry == _country); }
 }

@@ -180,7 +180,7 @@ public class MultiplayerLobbyManager : MonoBehaviour
 			lobbyState = LobbyState.FINDING;
 			uiController.ActivateUI(false, "Creating");
 			uiAudio.OnUITransition();
-			uiController.ClearOnCompleteTrasition();
+			uiController.ClearOnCompleteTransition();
 			isTransition = true;
 			uiController.AddOnCompleteTransition(RemoveTransitionCompleteEvent);
 			uiController.AddOnCompleteTransition(LobbyStateToFinding);
@@ -238,7 +238,7 @@ public class MultiplayerLobbyManager : MonoBehaviour
 	}
 
 	void LobbyStateToFinding() {
-		uiController.ClearOnCompleteTrasition();
+		uiController.ClearOnCompleteTransition();
 		uiController.ActivateUI (true, "Finding");
 		uiAudio.OnUITransition();
 		isTransition = true;
@@ -329,7 +329,7 @@ public class MultiplayerLobbyManager : MonoBehaviour
 				OnCreateRoom(multiplayerLobbyView.roomNameInput.text, multiplayerLobbyView.passwordInput.text, scoreSelectionController.GetWinningScore(), stadiumSelectionController.GetStadiumId());
 			}
 			CurrencySystemController.Instance.CurrencySystemManager().ActivateTopBanner(false);
-			uiController.ClearOnCompleteTrasition();
+			uiController.ClearOnCompleteTransition();
 			isTransition = true;
 			uiController.AddOnCompleteTransition(RemoveTransitionCompleteEvent);
 			uiController.AddOnCompleteTransition(SceneChange);
@@ -383,7 +383,7 @@ public class MultiplayerLobbyManager : MonoBehaviour
 			break;
 		case 2:
 			uiController.ActivateUI (false, "PopUpPassword");
-			uiController.ClearOnCompleteTrasition();
+			uiController.ClearOnCompleteTransition();
 			isTransition = true;
 			uiController.AddOnCompleteTransition(RemoveTransitionCompleteEvent);
 			uiController.AddOnCompleteTransition(PopUpBoxBtnCancel);
@@ -410,7 +410,7 @@ public class MultiplayerLobbyManager : MonoBehaviour
 		uiController.ActivateUI(false, "Finding");
 		uiAudio.OnUITransition();
 		CurrencySystemController.Instance.CurrencySystemManager().ActivateTopBanner(false);
-		uiController.ClearOnCompleteTrasition();
+		uiController.ClearOnCompleteTransition();
 		isTransition = true;
 		uiController.AddOnCompleteTransition(RemoveTransitionCompleteEvent);
 		uiController.AddOnCompleteTransition(SceneChange);

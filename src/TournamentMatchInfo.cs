@@ -24,9 +24,9 @@ public class TournamentMatchInfo : MonoBehaviour
 
     public void SetStadiumInfo(Country _country)
     {
-        stadiumAvatarImg.sprite = DataManager.Instance.GetStadiumbyCountry(_country).StadiumPicture;
-        stadiumNameTxt.text = DataManager.Instance.GetStadiumbyCountry(_country).StadiumName;
-        stadiumCountryTxt.text = DataManager.Instance.GetStadiumbyCountry(_country).StadiumCountry.ToString();
+        stadiumAvatarImg.sprite = DataManager.Instance.GetStadiumByCountry(_country).StadiumPicture;
+        stadiumNameTxt.text = DataManager.Instance.GetStadiumByCountry(_country).StadiumName;
+        stadiumCountryTxt.text = DataManager.Instance.GetStadiumByCountry(_country).StadiumCountry.ToString();
     }
 
     public void SetMatchInfo(int _id)

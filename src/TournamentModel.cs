@@ -82,7 +82,7 @@ public class TournamentModel : MonoBehaviour
 	{
 		tournamentView.imgAvatar.SetActive (false);
 		playerAvatarController.CreatePlayerAvatar(true);
-		playerAvatarController.OnCaptureComplete += SetPlayerAvatarScrrenshot;
+		playerAvatarController.OnCaptureComplete += SetPlayerAvatarScreenshot;
 
 		TournamentDataManager.GetInstance ().LoadTournamentData ();
 		TournamentDataManager.GetInstance ().LoadTournamentCount ();
@@ -231,7 +231,7 @@ public class TournamentModel : MonoBehaviour
                 tournamentManager.DisplayStatInfo(tournamentView.playerInfo, tournamentView.opponentInfo);
                 ButtonPressed((int)TournamentButton.TO_START);
                 tournamentManager.ShowCompetitorList(tournamentView.competitorTitle, tournamentView.competitorList, tournamentView.competitorPanelPrefab);
-				SetPlayerAvatarScrrenshot();
+				SetPlayerAvatarScreenshot();
 				CurrencySystemController.Instance.CurrencySystemManager().ActivateTopBanner(true, 0);
 
 				// When starting a fresh tournament, the top logo changes only after the currency
@@ -313,7 +313,7 @@ public class TournamentModel : MonoBehaviour
 		DisableUI();
 		EnableUI("TournamentList");
        	isUITransition = true;
-       	uiController.ClearOnCompleteTrasition();
+       	uiController.ClearOnCompleteTransition();
 	   	uiController.ActivateUI(true, _delay, "Tournament List");
 	   	uiAudio.OnUITransition();
 	   	uiController.AddOnCompleteTransition(TournamentStateToSelectCallback);
@@ -325,7 +325,7 @@ public class TournamentModel : MonoBehaviour
 		TipBoxManager.Instance.ShowTipBox(SceneState.SELECTTOURNAMENT, null);
 
 		MainBtnState();
-	   	uiController.ClearOnCompleteTrasition();
+	   	uiController.ClearOnCompleteTransition();
 		tournamentView.EnableButton();
 	}
 
@@ -345,10 +345,10 @@ public class TournamentModel : MonoBehaviour
 			tournamentManager.SetFullOpponentList();
             tournamentManager.ShowCompetitorList(tournamentView.competitorTitle, tournamentView.competitorList, tournamentView.competitorPanelPrefab);
 			tournamentTopLogo.ActivateTournamentTopLogo(TournamentDataManager.GetInstance().GetCountry());
-			SetPlayerAvatarScrrenshot();
+			SetPlayerAvatarScreenshot();
 		}
 	   
-	   	uiController.ClearOnCompleteTrasition();
+	   	uiController.ClearOnCompleteTransition();
        	isUITransition = true;
 	   	uiController.ActivateUI(true, _delay, "Tournament Info");
 	   	uiAudio.OnUITransition();
@@ -375,7 +375,7 @@ public class TournamentModel : MonoBehaviour
        	DisableUI();
        	EnableUI("Competitor");
        	isUITransition = true;
-       	uiController.ClearOnCompleteTrasition();
+       	uiController.ClearOnCompleteTransition();
 	   	uiController.ActivateUI(true, "Tournament Competitor");
 	   	uiAudio.OnUITransition();
        	uiController.AddOnCompleteTransition(TournamentStateToCompetitorCallback);
@@ -386,14 +386,14 @@ public class TournamentModel : MonoBehaviour
     {
 		TipBoxManager.Instance.ShowTipBox(SceneState.TOURNAMENTCOMPETITORS, null);
         MainBtnState();
-	   	uiController.ClearOnCompleteTrasition();
+	   	uiController.ClearOnCompleteTransition();
         tournamentView.EnableButton();
     }
 
     private void TournamentStateToShop()
     {
        	isUITransition = true;
-       	uiController.ClearOnCompleteTrasition();
+       	uiController.ClearOnCompleteTransition();
 	   	jsShopManager.ActivateJSPlusPanel();
 	   	uiController.AddOnCompleteTransition(TournamentStateToShopCallback);
 	   	uiController.AddOnCompleteTransition(RemoveCompleteTransitionEvent);
@@ -402,7 +402,7 @@ public class TournamentModel : MonoBehaviour
     private void TournamentStateToShopCallback()
     {
         MainBtnState();
-	   uiController.ClearOnCompleteTrasition();
+	   uiController.ClearOnCompleteTransition();
         tournamentView.EnableButton();
     }
     
@@ -410,7 +410,7 @@ public class TournamentModel : MonoBehaviour
     {
 		DisableUI();
 		EnableUI("Ranking");
-       	uiController.ClearOnCompleteTrasition();
+       	uiController.ClearOnCompleteTransition();
        	isUITransition = true;
 	   	uiController.ActivateUI(true, "Ranking");
 	   	uiAudio.OnUITransition();
@@ -421,7 +421,7 @@ public class TournamentModel : MonoBehaviour
     private void TournamentStateToRankingCallback()
     {
         MainBtnState();
-	   	uiController.ClearOnCompleteTrasition();
+	   	uiController.ClearOnCompleteTransition();
         tournamentView.EnableButton();
     }
 
@@ -591,7 +591,7 @@ public class TournamentModel : MonoBehaviour
 		uiAudio.OnUITransition();
 		CurrencySystemController.Instance.CurrencySystemManager().ActivateTopBanner(false, 0);
 		
-		uiController.ClearOnCompleteTrasition();
+		uiController.ClearOnCompleteTransition();
 		uiController.AddOnCompleteTransition(BackToMenuCallback);
 		uiController.AddOnCompleteTransition(RemoveCompleteTransitionEvent);
 	}
@@ -612,7 +612,7 @@ public class TournamentModel : MonoBehaviour
 		tournamentTopLogo.DeactivateTournamentTopLogo();
 		CurrencySystemController.Instance.CurrencySystemManager().ActivateTopBanner(false, 0);
 
-		uiController.ClearOnCompleteTrasition();
+		uiController.ClearOnCompleteTransition();
 		uiController.AddOnCompleteTransition(BackToMenuCallback);
 		uiController.AddOnCompleteTransition(RemoveCompleteTransitionEvent);
 	}
@@ -650,7 +650,7 @@ public class TournamentModel : MonoBehaviour
 			DataManager.Instance.OnSaveSelectedGameMode(GameMode.TOURNAMENT);
 			DataManager.Instance.OnSaveSelectedWinningScore(TournamentDataManager.GetInstance().GetWinningScore());
 			DataManager.Instance.OnSaveSelectedGameType(GameType.SINGLE);
-			DataManager.Instance.StadiumID = DataManager.Instance.GetStadiumbyCountry(TournamentDataManager.GetInstance().GetCountry()).StadiumID;
+			DataManager.Instance.StadiumID = DataManager.Instance.GetStadiumByCountry(TournamentDataManager.GetInstance().GetCountry()).StadiumID;
 
 			DataManager.Instance.OnSaveSelectedCharacter(_selectedCharacter);
 
@@ -709,7 +709,7 @@ public class TournamentModel : MonoBehaviour
 	{
 		tournamentTopLogo.DeactivateTournamentTopLogo();
 		SceneManager.GetInstance ().BackToMenu ();
-		uiController.ClearOnCompleteTrasition();
+		uiController.ClearOnCompleteTransition();
 	}
 
     private void OnDaySelected(int _selected)
@@ -898,13 +898,13 @@ public class TournamentModel : MonoBehaviour
 		tournamentView.highlightedBar[2].SetActive(false);
 	}
 
-	void SetPlayerAvatarScrrenshot()
+	void SetPlayerAvatarScreenshot()
 	{
 		tournamentManager.SetCompetitorList(tournamentView.competitorList, null);
 		tournamentManager.DisplayMatchInfo(tournamentView.playerInfo, tournamentView.opponentInfo, tournamentView.stadiumInfo, null);
 	}
 
-	void SetPlayerAvatarScrrenshot(PlayerType _type, Sprite _sprite)
+	void SetPlayerAvatarScreenshot(PlayerType _type, Sprite _sprite)
 	{
 		tournamentView.imgAvatar.SetActive(true);
 			tournamentManager.SetCompetitorList(tournamentView.competitorList, _sprite);

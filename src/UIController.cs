@@ -38,7 +38,7 @@ public class UIController : MonoBehaviour
 		OnCompleteTransition += _callback;
 	}
 
-	public void ClearOnCompleteTrasition()
+	public void ClearOnCompleteTransition()
 	{
 		OnCompleteTransition = null;
 	}

@@ -162,7 +162,7 @@ public class TournamentTests : GameTest
 		Assert.Equal((int)GameMode.TOURNAMENT, PlayerPrefs.GetInt("GameMode"));
 		Assert.Equal((int)GameType.SINGLE, PlayerPrefs.GetInt("GameType"));
 		Assert.Equal(Data.GetWinningScore(), PlayerPrefs.GetInt("WinningScore"));
-		Assert.Equal(DataManager.Instance.GetStadiumbyCountry(Data.GetCountry()).StadiumID, DataManager.Instance.StadiumID);
+		Assert.Equal(DataManager.Instance.GetStadiumByCountry(Data.GetCountry()).StadiumID, DataManager.Instance.StadiumID);
 		Assert.Equal(Data.GetCurrentChallenger(), PlayerPrefs.GetInt("CharacterId"));
 		Assert.Equal((int)PlayerType.AI, PlayerPrefs.GetInt("CharacterPlayerType"));
 	}
@@ -192,7 +192,7 @@ public class TournamentTests : GameTest
 		Assert.Same(opponent.avatar, panel.Find("Portrait").GetComponent<Image>().sprite);
 		Assert.Equal((opponent.Offense + opponent.AffectedOffense).ToString(), panel.Find("Offence").GetComponent<Text>().text);
 		Assert.Equal((opponent.Accuracy + opponent.AffectedAccuracy) / 100f, panel.Find("Accuracy").GetComponent<Image>().fillAmount, 3);
-		StadiumData venue = DataManager.Instance.GetStadiumbyCountry(Data.GetCountry());
+		StadiumData venue = DataManager.Instance.GetStadiumByCountry(Data.GetCountry());
 		Assert.Equal(venue.StadiumName, TextOf("StadiumName"));
 		Assert.Same(venue.StadiumPicture, GameObject.Find("StadiumPicture").GetComponent<Image>().sprite);
 	}
