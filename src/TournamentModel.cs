@@ -158,11 +158,11 @@ public class TournamentModel : MonoBehaviour
         _date1.text = LanguageManager.Instance.GetText(currentWeeklyDate[0].ToString("ddd")) + "\n" + LanguageManager.Instance.GetText("today");
 
         _date2.text = LanguageManager.Instance.GetText(currentWeeklyDate[1].ToString("ddd")) + "\n" + currentWeeklyDate[1].Day 
-			+ SetDate(1);
+			+ GetDaySuffix(1);
         _date3.text = LanguageManager.Instance.GetText(currentWeeklyDate[2].ToString("ddd")) + "\n" + currentWeeklyDate[2].Day 
-			+ SetDate(2);
+			+ GetDaySuffix(2);
         _date4.text = LanguageManager.Instance.GetText(currentWeeklyDate[3].ToString("ddd")) + "\n" + currentWeeklyDate[3].Day 
-			+ SetDate(3);
+			+ GetDaySuffix(3);
 
 		tournamentView.firstDayTrophy.SetActive(false);
 		tournamentView.secondDayTrophy.SetActive(false);
@@ -188,7 +188,7 @@ public class TournamentModel : MonoBehaviour
 
     }
 
-	string SetDate(int _date)
+	string GetDaySuffix(int _date)
 	{
 		string _dateString = String.Empty;
 
