@@ -283,16 +283,14 @@ public class MainMenuManager : MonoBehaviour
 
 	public void OnHighlightGlowingBar (int _target)
 	{
-		int target = _target;
-
 		snappingTool.AssignValue (maxPages, mainMenuView.mainMenubar.GetComponent<RectTransform> ().rect.width / 3, (int)menuBarSnappingOffset);
-		snappingTool.StartSnapping (mainMenuGrid, target, mainMenuView.glowingObject, 1);
+		snappingTool.StartSnapping (mainMenuGrid, _target, mainMenuView.glowingObject, 1);
 		// One is subtracted because the returned grid is treated as 1-based here, while
 		// glowingGrid is kept 0-based.
 		glowingGrid = snappingTool.GetSelectedGrid () -1;
-		mainMenuGrid = target;
+		mainMenuGrid = _target;
 		OnSnapMenuBar ();
-		mainMenuView.HighlightText ((MainMenuSub)target, onPressed, onIdle);
+		mainMenuView.HighlightText ((MainMenuSub)_target, onPressed, onIdle);
 	
 	}
 

@@ -433,8 +433,7 @@ public class MultiplayerLobbyManager : MonoBehaviour
 
 			Vector3 tempVector = totalRoomList[i - 1].transform.position;
 			float yPos = tempVector.y - totalRoomList[i - 1].GetComponent<RectTransform>().rect.height;
-			int j = i % 2;
-			if (j == 1) {
+			if (i % 2 == 1) {
 				totalRoomList[i].GetComponent<Image>().sprite = myRoomListOdd;
 			} else {
 				totalRoomList[i].GetComponent<Image>().sprite = myRoomListEven;
@@ -460,7 +459,7 @@ public class MultiplayerLobbyManager : MonoBehaviour
 	}
 
 	void AddNewRoom(string _uniqueID, string _roomName, bool _hasPassword, int _matchType, string _hostName) {
-		GameObject templistTable = (GameObject)Instantiate(roomListPrefab) as GameObject;
+		GameObject templistTable = Instantiate(roomListPrefab);
 		templistTable.transform.SetParent(multiplayerLobbyView.roomListScrollView);
 		templistTable.transform.localScale = Vector3.one;
 

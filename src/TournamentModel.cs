@@ -714,7 +714,6 @@ public class TournamentModel : MonoBehaviour
 
     private void OnDaySelected(int _selected)
 	{
-		Color32 _color = new Color32(30, 30, 30, 255);
 		// TournamentButton day values start at 21 (FIRST_DAY), so subtracting 21 gives an index of
 		// 0 to 3 into currentWeeklyDate. Any other value is out of range.
 		tournamentView.date.text = LanguageManager.Instance.GetText ("calendar") + "\n" + currentWeeklyDate[_selected - 21].ToString("dd/MM/yy");
