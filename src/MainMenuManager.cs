@@ -144,9 +144,8 @@ public class MainMenuManager : MonoBehaviour
 						break;
 				case HomeMenuSub.EXHIBITION:
 				case HomeMenuSub.MULTIPLAYER:
-						// Passing -1 (HOMEMENU) closes the open sub-page and returns to the home
-						// menu.
-						OnButtonHomeSubClicked (- 1);
+						// Passing HOMEMENU closes the open sub-page and returns to the home menu.
+						OnButtonHomeSubClicked ((int)HomeMenuSub.HOMEMENU);
 						break;
 				default:
 				case HomeMenuSub.TIP:
@@ -177,9 +176,8 @@ public class MainMenuManager : MonoBehaviour
 						break;
 				case MainMenuPlaySub.EXHIBITION:
 				case MainMenuPlaySub.MULTIPLAYER:
-						// Passing -1 (PLAYMENU) closes the open sub-page and returns to the play
-						// menu.
-						OnButtonPlaySubClicked (- 1);
+						// Passing PLAYMENU closes the open sub-page and returns to the play menu.
+						OnButtonPlaySubClicked ((int)MainMenuPlaySub.PLAYMENU);
 						break;
 				default:
 				case MainMenuPlaySub.TOURNAMENT:
@@ -257,11 +255,11 @@ public class MainMenuManager : MonoBehaviour
 		uiAudio.OnButtonClicked ();
 		mainMenuView.enableClick = false;
 
-		// Values 1 to 3 need the LockerRoom scene to have been visited at least once. Until then,
-		// the player is sent to LOCKERROOM (3) instead.
-		if (_value == 1 || _value == 2 || _value == 3) {
+		// Multiplayer, tournament and locker room need the LockerRoom scene to have been visited at
+		// least once. Until then, the player is sent to LOCKERROOM instead.
+		if (_value == (int)MainMenuPlaySub.MULTIPLAYER || _value == (int)MainMenuPlaySub.TOURNAMENT || _value == (int)MainMenuPlaySub.LOCKERROOM) {
 			if (SceneManager.GetInstance().GetSceneCount("LockerRoom") < 1) {
-				UpdatePlayUI (3);
+				UpdatePlayUI ((int)MainMenuPlaySub.LOCKERROOM);
 			} else {
 				UpdatePlayUI (_value);
 			}
@@ -283,7 +281,7 @@ public class MainMenuManager : MonoBehaviour
 
 	public void OnHighlightGlowingBar (int _target)
 	{
-		snappingTool.AssignValue (maxPages, mainMenuView.mainMenubar.GetComponent<RectTransform> ().rect.width / 3, (int)menuBarSnappingOffset);
+		snappingTool.AssignValue (maxPages, mainMenuView.mainMenubar.GetComponent<RectTransform> ().rect.width / maxPages, (int)menuBarSnappingOffset);
 		snappingTool.StartSnapping (mainMenuGrid, _target, mainMenuView.glowingObject, 1);
 		// One is subtracted because the returned grid is treated as 1-based here, while
 		// glowingGrid is kept 0-based.

@@ -150,9 +150,9 @@ public class TournamentModel : MonoBehaviour
     void ShowDate(Text _date, Text _date1, Text _date2, Text _date3, Text _date4)
     {
         currentWeeklyDate = tournamentManager.GetWeeklyDate();
-		// ShowDate always selects the first day. The day buttons are numbered from 21, so 21 maps
-		// to currentWeeklyDate[0].
-		OnDaySelected(21);
+		// ShowDate always selects the first day. The day buttons are numbered from FIRST_DAY, which
+		// maps to currentWeeklyDate[0].
+		OnDaySelected((int)TournamentButton.FIRST_DAY);
 
 		_date.text = LanguageManager.Instance.GetText("calendar") + "\n" + currentWeeklyDate[0].ToString("dd/MM/yy");
         _date1.text = LanguageManager.Instance.GetText(currentWeeklyDate[0].ToString("ddd")) + "\n" + LanguageManager.Instance.GetText("today");
@@ -714,19 +714,19 @@ public class TournamentModel : MonoBehaviour
 
     private void OnDaySelected(int _selected)
 	{
-		// TournamentButton day values start at 21 (FIRST_DAY), so subtracting 21 gives an index of
-		// 0 to 3 into currentWeeklyDate. Any other value is out of range.
-		tournamentView.date.text = LanguageManager.Instance.GetText ("calendar") + "\n" + currentWeeklyDate[_selected - 21].ToString("dd/MM/yy");
+		// TournamentButton day values start at FIRST_DAY, so subtracting it gives an index of 0 to 3
+		// into currentWeeklyDate. Any other value is out of range.
+		tournamentView.date.text = LanguageManager.Instance.GetText ("calendar") + "\n" + currentWeeklyDate[_selected - (int)TournamentButton.FIRST_DAY].ToString("dd/MM/yy");
 
 		// Re-selecting the same day returns early, after the date label is refreshed but before
 		// the event list, day highlight and world cup blocker are rebuilt.
-		if (currentWeeklyDate [_selected - 21] == selectedDate) {
+		if (currentWeeklyDate [_selected - (int)TournamentButton.FIRST_DAY] == selectedDate) {
 				return;
 		}
 
 		// selectedDate must be set before CheckTournamentPlaying, because that method compares
 		// selectedDate with today to decide whether events can be entered.
-		selectedDate = currentWeeklyDate[_selected - 21];
+		selectedDate = currentWeeklyDate[_selected - (int)TournamentButton.FIRST_DAY];
 		ResetAllDayButtons();
 
 		CheckTournamentPlaying ();
