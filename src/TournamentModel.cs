@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System.Collections;
 using System;
 using System.Collections.Generic;
-using Facebook;
 
 public class TournamentModel : MonoBehaviour
 {

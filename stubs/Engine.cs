@@ -433,9 +433,3 @@ namespace UnityEngine
 			typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_o, null);
 	}
 }
-
-namespace UnityEngine.SocialPlatforms
-{
-	/// <summary>Only imported by the game's code; the namespace needs a type.</summary>
-	public interface ILocalUser { }
-}
