@@ -16,7 +16,7 @@ public class MainMenuManager : MonoBehaviour
 		EXHIBITION, MULTIPLAYER, TOURNAMENT, LOCKERROOM, HOWTOPLAY,
 		/// <summary>
 		/// SINGLE and the entries after it start at 100 so they never collide with the on-screen
-		/// sub-pages; RePosUI loads a match scene for these values instead of opening a page. The
+		/// sub-pages; ReposPlayUI loads a match scene for these values instead of opening a page. The
 		/// entries follow in order as 101, 102 and 103.
 		/// </summary>
 		PLAYMENU = -1,SINGLE = 100, DOUBLE, MULTIPLAYERLAN, MULTIPLAYERONLINE,
@@ -79,7 +79,7 @@ public class MainMenuManager : MonoBehaviour
 		// The view raises these events after a hide transition ends, so each Repos method runs
 		// once the old page is off screen. That is why the Update methods only hide, and the Repos
 		// methods show or load.
-		mainMenuView.OnReposPlayUI += RePosUI;
+		mainMenuView.OnReposPlayUI += ReposPlayUI;
 		mainMenuView.OnReposMainUI += ReposMainUI;
 		mainMenuView.OnReposHomeUI += ReposHomeUI;
 		mainMenuView.OnTransitionComplete += OnUITransitionComplete;
@@ -95,7 +95,7 @@ public class MainMenuManager : MonoBehaviour
 		homeSub = HomeMenuSub.HOMEMENU;
 		fixedMainMenuSub = MainMenuSub.HOME;
 
-		// The start page is shown only on the first launch of the app. ReposMainUI, RePosUI and
+		// The start page is shown only on the first launch of the app. ReposMainUI, ReposPlayUI and
 		// ReposHomeUI set IsApplicationLoaded, so later visits skip it.
 		if (!DataManager.Instance.IsApplicationLoaded)
 				mainMenuSub = MainMenuSub.STARTPAGE;
@@ -396,7 +396,7 @@ public class MainMenuManager : MonoBehaviour
 		uiAudio.OnUITransition ();
 	}
 	
-	public void RePosUI ()
+	public void ReposPlayUI ()
 	{
 		if (isBannerIn == false) {
 				mainMenuView.ActiveTopBanner (true, 0.1f);

@@ -483,8 +483,8 @@ public class MultiplayerLobbyManager : MonoBehaviour
 		}
 	}
 
-	public void OnRoomSelected(string _myRoomList) {
-		selectedRoom = _myRoomList;
+	public void OnRoomSelected(string _roomID) {
+		selectedRoom = _roomID;
 		for (int i = 1; i < totalRoomList.Count; i++) {
 			if (totalRoomList[i].GetComponent<MultiplayerRoomInfo>().roomID == selectedRoom) {
 				totalRoomList[i].GetComponent<MultiplayerMyRoom>().selected.SetActive(true);

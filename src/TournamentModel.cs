@@ -912,29 +912,29 @@ public class TournamentModel : MonoBehaviour
 	#region Flurry
 	public void LogEvent()
 	{
-		Dictionary<string,string> _articleParams = new Dictionary<string, string>();
+		Dictionary<string,string> _eventParams = new Dictionary<string, string>();
 		
 		// Each entered event type is logged as one GameSession event. Types not listed here are
 		// not logged.
 		if(TournamentDataManager.GetInstance().GetCurrentEventInfo ().GetEventType() == TournamentType.Grand_Prix)
 		{
-			_articleParams.Add("Tournament", "Grand Prix");
-			FlurryAnalyticsController.Instance.LogEvent (FlurryEventType.GameSession.ToString (), _articleParams, false);
+			_eventParams.Add("Tournament", "Grand Prix");
+			FlurryAnalyticsController.Instance.LogEvent (FlurryEventType.GameSession.ToString (), _eventParams, false);
 		}
 		else if(TournamentDataManager.GetInstance().GetCurrentEventInfo ().GetEventType() == TournamentType.Master_Series)
 		{
-			_articleParams.Add("Tournament", "Master Series");
-			FlurryAnalyticsController.Instance.LogEvent (FlurryEventType.GameSession.ToString (), _articleParams, false);
+			_eventParams.Add("Tournament", "Master Series");
+			FlurryAnalyticsController.Instance.LogEvent (FlurryEventType.GameSession.ToString (), _eventParams, false);
 		}
 		else if(TournamentDataManager.GetInstance().GetCurrentEventInfo ().GetEventType() == TournamentType.Open)
 		{
-			_articleParams.Add("Tournament", "Open");
-			FlurryAnalyticsController.Instance.LogEvent (FlurryEventType.GameSession.ToString (), _articleParams, false);
+			_eventParams.Add("Tournament", "Open");
+			FlurryAnalyticsController.Instance.LogEvent (FlurryEventType.GameSession.ToString (), _eventParams, false);
 		}
 		else if(TournamentDataManager.GetInstance().GetCurrentEventInfo ().GetEventType() == TournamentType.World_Cup)
 		{
-			_articleParams.Add("Tournament", "World Cup");
-			FlurryAnalyticsController.Instance.LogEvent (FlurryEventType.GameSession.ToString (), _articleParams, false);
+			_eventParams.Add("Tournament", "World Cup");
+			FlurryAnalyticsController.Instance.LogEvent (FlurryEventType.GameSession.ToString (), _eventParams, false);
 		}
  }
 	#endregion
