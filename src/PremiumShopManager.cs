@@ -177,7 +177,7 @@ public class PremiumShopManager : MonoBehaviour
                 hasPurchased = true;
             }
         });
-        shopView.ActiveOfferPage(!hasPurchased);
+        shopView.ActiveOfferPage(hasPurchased ? false : true);
     }
 
 
